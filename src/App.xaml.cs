@@ -1,0 +1,26 @@
+using System;
+using System.Windows;
+
+namespace MWLS_PC
+{
+    public partial class App : Application
+    {
+        private App()
+        {
+            // Catches only exceptions raised on the UI dispatcher thread.
+            this.DispatcherUnhandledException += new System.Windows.Threading.DispatcherUnhandledExceptionEventHandler(App_DispatcherUnhandledException);
+        }
+
+        private void App_DispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs ex)
+        {
+            // Marking it handled stops WPF from terminating the process, so the viewer can show
+            // first; shutdown is then done explicitly once the dialog closes.
+            ex.Handled = true;
+            var e = ex.Exception;
+            Exceptions.Viewer.ExceptionViewer viewer = new Exceptions.Viewer.ExceptionViewer("An Exception error occurred in the application." , e);
+
+            viewer.ShowDialog();
+            Application.Current.Shutdown();
+        }
+    }
+}
