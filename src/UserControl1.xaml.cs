@@ -564,6 +564,7 @@ namespace MWLS_PC
                 }
             }
             Keyboard.Focus(SliderValue);
+            e.Handled = true;
         }
 
         private void SliderValue_PreviewKeyDown(object sender, KeyEventArgs e)
