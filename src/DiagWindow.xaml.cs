@@ -42,6 +42,9 @@ namespace MWLS_PC
         }
 
         private void Window_Closing(object sender, CancelEventArgs e) {
+            // Hidden rather than closed, so it can be shown again with its text kept.
+            e.Cancel = true;
+            Hide();
         }
         #endregion
     }
