@@ -136,7 +136,11 @@ namespace MWLS_PC
                     ButtonDown.Visibility = Visibility.Hidden;
                     SliderValue.Visibility = Visibility.Hidden;
                     MySlider.Visibility = Visibility.Hidden;
+                    // The off look is shown, but the button keeps its text so that the switch
+                    // state comes back when the module does.
+                    object onofftext = ButtonOnOff.Content;
                     showonoff(false);
+                    ButtonOnOff.Content = onofftext;
                     LinearGradientBrush newLinearGradientBrush = new LinearGradientBrush();
                     newLinearGradientBrush.StartPoint = new Point(0.5, 0.0);
                     newLinearGradientBrush.EndPoint = new Point(0.5, 1.0);
