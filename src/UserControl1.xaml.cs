@@ -574,12 +574,11 @@ namespace MWLS_PC
         private void SliderValue_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             int keyval = (int)e.Key;
-            char test = (char)KeyInterop.VirtualKeyFromKey(e.Key);
-            // Maps the second range of digit keys onto the first. Both key ranges then give the
-            // same digit. Example: 74 becomes 34.
-            if (keyval >= 74 && keyval <= 83)
+            // Maps the number pad digits onto the digit keys, so both give the same digit.
+            // Example: NumPad0 becomes D0.
+            if (keyval >= (int)Key.NumPad0 && keyval <= (int)Key.NumPad9)
             {
-                keyval = keyval - 74 + 34;
+                keyval = keyval - (int)Key.NumPad0 + (int)Key.D0;
             }
             KeyConverter kk = new KeyConverter();
             string val = kk.ConvertToString(e.Key)[0].ToString();
@@ -604,12 +603,12 @@ namespace MWLS_PC
                 }
                 e.Handled = true;
             }
-            // The key value is turned into a digit character. Example: 34 - 34 + 48 is the
-            // character code of '0'. A "%" suffix means the shown value is committed, so the first
-            // digit replaces it. Later digits append up to three characters.
-            if (keyval > 33 && keyval < 44)
+            // The key value is turned into a digit character. Example: D0 gives '0'. A "%" suffix
+            // means the shown value is committed, so the first digit replaces it. Later digits
+            // append up to three characters.
+            if (keyval >= (int)Key.D0 && keyval <= (int)Key.D9)
             {
-                test = (char)(keyval - 34 + 48);
+                char test = (char)(keyval - (int)Key.D0 + '0');
                 string tempstring = SliderValue.Content.ToString();
                 if (tempstring == "" || tempstring.Substring(tempstring.Length - 1, 1) == "%")
                 {
