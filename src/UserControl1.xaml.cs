@@ -70,18 +70,12 @@ namespace MWLS_PC
 
         Point startPt;
 
-        int wid = 0;
-        int hei = 0;
-
-        double CanvasLeft;
-
         double CanvasTop;
 
         /// <summary>
         /// Opacity used for the level and handle when the switch is off or the value is negative.
         /// </summary>
         const double onbutzero = 0.2;
-        const double offcontrast = 0.2;
         Boolean enabledonoff = false;
 
         public Boolean EnableOnOff
@@ -449,8 +443,7 @@ namespace MWLS_PC
             // The transparent copy only measures the height that the star row gives the level. The
             // canvas takes its size from it in LevelBackground_Copy_SizeChanged.
             LevelBackground_Copy.Visibility = Visibility.Hidden;
-            int temp = SliderPercentage;
-            setslidervaluenochange(temp);
+            setslidervaluenochange(SliderPercentage);
         }
 
         private void MySlider_MouseDown(object sender, MouseButtonEventArgs e)
@@ -464,9 +457,6 @@ namespace MWLS_PC
                 // Records the press point and the handle's position. MouseMove keeps this offset
                 // so the handle does not jump to the pointer.
                 startPt = e.GetPosition(canvas);
-
-                wid = (int)MySlider.Width;
-                hei = (int)MySlider.Height;
 
                 lastLoc = new Point(Canvas.GetLeft(MySlider), Canvas.GetTop(MySlider));
                 // Capturing the mouse keeps move and up events coming when the pointer leaves the
@@ -813,11 +803,9 @@ namespace MWLS_PC
                     // so the limits match the current layout.
                     LevelBackground.Height = LevelBackground_Copy.ActualHeight;
 
-                    double x = startPt.X + (e.GetPosition(canvas).X - startPt.X);
                     double y = startPt.Y + (e.GetPosition(canvas).Y - startPt.Y);
                     Point Diff = new Point(startPt.X - lastLoc.X, startPt.Y - lastLoc.Y);
                     CanvasTop = y - Diff.Y;
-                    CanvasLeft = x - Diff.X;
 
                     // Keeps the handle's top inside 0 to the track height minus the handle height.
                     if (CanvasTop < 0)
